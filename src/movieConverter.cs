@@ -66,7 +66,7 @@ namespace TalvaNor
             {
                 throw new ConfigurationErrorsException("Unable to load setting values");
             }
-            NameValueCollection.KeyCollection settingsKeys = section.Keys;
+            NameValueCollection.KeysCollection settingsKeys = section.Keys;
             sEncoderString = section[encodingQuality.ToString()];
 
 
