@@ -9,8 +9,6 @@ namespace TalvaNor.Tests
 {
     public class ConvertTests
     {
-        private static string stubsFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs"));
-
         private static void click(frmMain form)
         {
             ((Button)form.Controls["buttonConvert"]).PerformClick();
@@ -38,7 +36,7 @@ namespace TalvaNor.Tests
                 rows[2].Cells["ConvertFile"].Value = false;
                 form.checkDeleteFiles.Checked = true;
 
-                Environment.CurrentDirectory = stubsFolder;
+                Environment.CurrentDirectory = FormTests.stubsFolder;
                 click(form);
                 Assert.True(FormTests.pump(() => form._ButtonDisabled, 30));
                 Assert.True(FormTests.pump(() => !form._ButtonDisabled, 300));

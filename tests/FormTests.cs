@@ -13,6 +13,9 @@ namespace TalvaNor.Tests
 {
     public class FormTests
     {
+        // the working directory of the README's start command, with the encoder's stand-in
+        internal static string stubsFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs"));
+
         // Opens the main window with a fresh temporary working directory, so the update check at
         // start finds no version.xml and logs its failure there instead of showing a MessageBox.
         internal static frmMain openForm()

@@ -7,7 +7,7 @@ namespace TalvaNor.Tests
     public class UpdateCheckerTests
     {
         // stubs/version.xml, the stand-in that the README's start command reads
-        private static string stubVersionFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs", "version.xml");
+        private static string stubVersionFile = Path.Combine(FormTests.stubsFolder, "version.xml");
 
         [Fact]
         public void NewerVersionIsAnUpdateAndTheSameIsNot()
