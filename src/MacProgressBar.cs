@@ -168,8 +168,9 @@ namespace TalvaNor
                 }
             }
             // Resets the shift so the border is drawn in place.
-            pe.Graphics.Transform = new System.Drawing.Drawing2D.Matrix();
-            pe.Graphics.DrawRectangle(new Pen(borderColor), myClientRectangle);
+            pe.Graphics.ResetTransform();
+            using (Pen pen = new Pen(borderColor))
+                pe.Graphics.DrawRectangle(pen, myClientRectangle);
             base.OnPaint(pe);
         }
 
@@ -188,8 +189,8 @@ namespace TalvaNor
         {
             offset += step;
             Invalidate();
-            // Wraps to 0 at one bitmap width, where the tile repeats, so the jump does not show.
-            if (offset == bmp.Width) offset = 0;
+            // Wraps by one bitmap width, where the tile repeats, so the jump does not show.
+            offset %= bmp.Width;
         }
     }
 }

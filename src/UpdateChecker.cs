@@ -47,10 +47,11 @@ namespace TalvaNor
         private String readXmlValue(String versionCheckerURL, String paramName)
         {
             String retVal = "";
+            System.Xml.XmlTextReader metadata = null;
             try
             {
                 String strAddress = versionCheckerURL;
-                System.Xml.XmlTextReader metadata = new System.Xml.XmlTextReader(strAddress);
+                metadata = new System.Xml.XmlTextReader(strAddress);
                 metadata.DtdProcessing = System.Xml.DtdProcessing.Ignore;
                 metadata.MoveToContent();
                 String elementName = "";
@@ -73,11 +74,16 @@ namespace TalvaNor
                                 }
                     }
                 }
-                metadata.Close();
             }
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                // closes the reader and its stream also when the read fails
+                if (metadata != null)
+                    metadata.Close();
             }
             return retVal;
         }

@@ -75,9 +75,10 @@ namespace TalvaNor
 
         public string encoderParams()
         {
+            sArgs = "";
 
-            if (outputFolderName != "")
-                sArgs += "-i \"" + outputFolderName + inputFileName + "\" ";
+            if (inputFolderName != "")
+                sArgs += "-i \"" + inputFolderName + inputFileName + "\" ";
 
             if (outputFolderName != "")
                 sArgs += "-o \"" + outputFolderName + outputFileName + "\" ";

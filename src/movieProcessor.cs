@@ -67,7 +67,7 @@ namespace TalvaNor
             // Returns before the button flag is touched when DoNextProcess is false.
             if (_Caller.DoNextProcess == false) return;
 
-            // Cleared at the end only on normal completion; a rethrown exception leaves it set.
+            // Cleared at the end, also after an error, which the last catch logs.
             _Caller._ButtonDisabled = true;
            
             try 
@@ -85,7 +85,7 @@ namespace TalvaNor
                     _Caller._CurrentStep++;
                     // ConvertFile must hold a bool, because a null value fails the cast. With
                     // _StepCount 3 and rows 1 and 3 checked, _StepToProcess ends at 2.
-                    if ((bool)(_Caller.datagridviewMovieList.Rows[_Caller._CurrentStep-1].Cells["ConvertFile"].Value)== true)
+                    if ((bool)_Caller.Invoke((Func<object>)delegate { return _Caller.datagridviewMovieList.Rows[_Caller._CurrentStep-1].Cells["ConvertFile"].Value; })== true)
                     {
                         _Caller._StepToProcess++;
                     }
@@ -98,7 +98,7 @@ namespace TalvaNor
                 do
                 { // reinitializatio of the ProgressBar used by ATVScan
                     // Reset so that the 98 test below reflects only this file's conversion.
-                    _Caller.progressBar.Value = 0;
+                    _Caller.Invoke((MethodInvoker)delegate { _Caller.progressBar.Value = 0; });
                     
                     // increment the Current file to process
                     _Caller._CurrentStep++;
@@ -106,15 +106,23 @@ namespace TalvaNor
                     // load file info
                     string inputFileName = "";
                     string inputTargetSize = "";
+                    string inputFolderName = "";
+                    object convertFile = null;
 
                     // get the Movie Name
                     try
                     {
-                        // Read before the scan appends its duration and resolution to this cell,
-                        // so inputFileName is the bare file name relative to fieldFolder.
-                        inputFileName = _Caller.datagridviewMovieList.Rows[_Caller._CurrentStep-1].Cells["Movie"].Value.ToString();
-                        // Kept as text and turned into a size by getTargetSizeValue below.
-                        inputTargetSize = _Caller.datagridviewMovieList.Rows[_Caller._CurrentStep-1].Cells["MovieSize"].Value.ToString();
+                        // Controls are read on the form's thread, as this method runs on a pool thread.
+                        _Caller.Invoke((MethodInvoker)delegate
+                        {
+                            // Read before the scan appends its duration and resolution to this cell,
+                            // so inputFileName is the bare file name relative to fieldFolder.
+                            inputFileName = _Caller.datagridviewMovieList.Rows[_Caller._CurrentStep-1].Cells["Movie"].Value.ToString();
+                            // Kept as text and turned into a size by getTargetSizeValue below.
+                            inputTargetSize = _Caller.datagridviewMovieList.Rows[_Caller._CurrentStep-1].Cells["MovieSize"].Value.ToString();
+                            inputFolderName = _Caller.fieldFolder.Text;
+                            convertFile = _Caller.datagridviewMovieList.Rows[_Caller._CurrentStep-1].Cells["ConvertFile"].Value;
+                        });
                     }
                     catch (Exception e)
                     {
@@ -124,10 +132,10 @@ namespace TalvaNor
                     
                     
                     // if the file to convert exists in the specified source folder
-                    if (System.IO.File.Exists(_Caller.fieldFolder.Text + "\\" + inputFileName))
+                    if (System.IO.File.Exists(inputFolderName + "\\" + inputFileName))
                     {
                         // and if the file is checked in Gui interace (checkedForConversion combo)
-                        if ((bool)(_Caller.datagridviewMovieList.Rows[_Caller._CurrentStep-1].Cells["ConvertFile"].Value)== true)
+                        if ((bool)(convertFile)== true)
                         {
                             // increment the Current file Step to process
                             _Caller._CurrentStepProcess++;
@@ -153,7 +161,7 @@ namespace TalvaNor
                                     movieScanner.SetCaller(_Caller);
                                     // Needs the trailing backslash because ATVScan joins folder
                                     // and file name with no separator.
-                                    movieScanner.inputFolderName = _Caller.fieldFolder.Text + "\\";
+                                    movieScanner.inputFolderName = inputFolderName + "\\";
                                     movieScanner.inputFileName = inputFileName;
 
                                     //  starts thread to extract movie length and resolution
@@ -188,10 +196,10 @@ namespace TalvaNor
                                     movieConvertor.SetCaller(_Caller);
                                     
                                     // set the input to process
-                                    movieConvertor.inputFolderName = _Caller.fieldFolder.Text + "\\";
+                                    movieConvertor.inputFolderName = inputFolderName + "\\";
 
                                     // set the output folder (tobe changed if output is in a different folder)
-                                    movieConvertor.outputFolderName = _Caller.fieldFolder.Text + "\\";
+                                    movieConvertor.outputFolderName = inputFolderName + "\\";
                                     
                                     // Uses the name captured before the scan, so the bracketed
                                     // suffix now in the grid cell does not reach the converter.
@@ -264,10 +272,10 @@ namespace TalvaNor
                                     // branch.
                                     UpdateGridIcon(_Caller._CurrentStep -1, EncodingStatus.Done);
                                     // Set the progress to 100 %
-                                    _Caller.progressBar.Value = 100;
+                                    _Caller.Invoke((MethodInvoker)delegate { _Caller.progressBar.Value = 100; });
 
                                     // Delete Source File if it has been sucessfully encoded
-                                    if (_Caller.checkDeleteFiles.Checked)
+                                    if ((bool)_Caller.Invoke((Func<object>)delegate { return _Caller.checkDeleteFiles.Checked; }))
                                     {
 
                                         // remove the source file.
@@ -276,7 +284,7 @@ namespace TalvaNor
 
                                             // A failed delete shows a message and the batch goes
                                             // on with the next row.
-                                            System.IO.File.Delete(_Caller.fieldFolder.Text + "\\" + inputFileName);
+                                            System.IO.File.Delete(inputFolderName + "\\" + inputFileName);
                                         }
                                         catch
                                         {
@@ -300,7 +308,7 @@ namespace TalvaNor
                                         // message.
                                         String sFileNameWithOutExtention = inputFileName.Substring(0, inputFileName.LastIndexOf(".")); // Extract the filename
 
-                                        System.IO.File.Delete(_Caller.fieldFolder.Text + "\\" + sFileNameWithOutExtention + ".mp4");
+                                        System.IO.File.Delete(inputFolderName + "\\" + sFileNameWithOutExtention + ".mp4");
 
                                     }
                                     catch
@@ -329,7 +337,6 @@ namespace TalvaNor
             catch(Exception e)
             {
                 utilities.addToLogfile(Utilities.logginMessageType.Error, "Error Looping all file for conversion ", e);
-                throw e;
             }
             _Caller._ButtonDisabled = false;
         }
@@ -346,6 +353,7 @@ namespace TalvaNor
             {
                 SetGridCallback d = new SetGridCallback(UpdateGridIcon);
                 _Caller.Invoke(d, new object[] { row, status });
+                return;
             }
             else
             {

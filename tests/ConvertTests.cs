@@ -37,9 +37,12 @@ namespace TalvaNor.Tests
                 form.checkDeleteFiles.Checked = true;
 
                 Environment.CurrentDirectory = FormTests.stubsFolder;
+                // as under a debugger: a control touched off the form's thread throws
+                Control.CheckForIllegalCrossThreadCalls = true;
                 click(form);
                 Assert.True(FormTests.pump(() => form._ButtonDisabled, 30));
                 Assert.True(FormTests.pump(() => !form._ButtonDisabled, 300));
+                Control.CheckForIllegalCrossThreadCalls = false;
 
                 string converted = rows[0].Cells["Movie"].Value.ToString();
                 Assert.StartsWith("a.avi    [Duration: 00:00:10     Resolution: 320x240]", converted);
@@ -56,6 +59,16 @@ namespace TalvaNor.Tests
                 Assert.True(File.Exists(Path.Combine(folder, "c.avi")));
                 Assert.False(File.Exists(Path.Combine(folder, "c.mp4")));
             }
+        }
+
+        [Fact]
+        public void EncoderReadsTheInputFolderAndWritesTheOutputFolder()
+        {
+            movieConverter converter = new movieConverter();
+            converter.inputFolderName = "in\\";
+            converter.outputFolderName = "out\\";
+            converter.inputFileName = "a.avi";
+            Assert.StartsWith("-i \"in\\a.avi\" -o \"out\\a.mp4\" ", converter.encoderParams());
         }
 
         [Fact]
