@@ -50,8 +50,7 @@ namespace TalvaNor
             System.Xml.XmlTextReader metadata = null;
             try
             {
-                String strAddress = versionCheckerURL;
-                metadata = new System.Xml.XmlTextReader(strAddress);
+                metadata = new System.Xml.XmlTextReader(versionCheckerURL);
                 metadata.DtdProcessing = System.Xml.DtdProcessing.Ignore;
                 metadata.MoveToContent();
                 String elementName = "";

@@ -48,8 +48,7 @@ namespace TalvaNor
         {
             get
             {
-                string extention = "mp4";
-                return extention;
+                return "mp4";
             }
         }
         private string encoderString()
@@ -66,7 +65,6 @@ namespace TalvaNor
             {
                 throw new ConfigurationErrorsException("Unable to load setting values");
             }
-            NameValueCollection.KeysCollection settingsKeys = section.Keys;
             sEncoderString = section[encodingQuality.ToString()];
 
 
