@@ -164,7 +164,7 @@ namespace TalvaNor
                     // Shifting left by offset and widening by offset scrolls the texture while the
                     // right edge of the fill stays at the value.
                     pe.Graphics.TranslateTransform(-offset, 0);
-                    pe.Graphics.FillRectangle(brush, 0, 1, ((float)val / (float)max) * (Width - 2) + offset, 14);
+                    pe.Graphics.FillRectangle(brush, 0, 1, ((float)val / max) * (Width - 2) + offset, 14);
                 }
             }
             // Resets the shift so the border is drawn in place.

@@ -135,7 +135,7 @@ namespace TalvaNor
                     if (System.IO.File.Exists(inputFolderName + "\\" + inputFileName))
                     {
                         // and if the file is checked in Gui interace (checkedForConversion combo)
-                        if ((bool)(convertFile)== true)
+                        if ((bool)convertFile == true)
                         {
                             // increment the Current file Step to process
                             _Caller._CurrentStepProcess++;
